@@ -1,0 +1,33 @@
+using Boo.Lang;
+using Boo.Lang.Runtime;
+using UnityEngine;
+using System;
+
+[Serializable]
+public class SinusCurveModifier : MonoBehaviour
+{
+	public float scale = 10f;
+	public float speed = 1f;
+	private Vector3[] baseHeight;
+	
+	public virtual void Update()
+	{
+		Mesh mesh = ((MeshFilter)this.GetComponent(typeof(MeshFilter))).mesh;
+		// The original vertices are cached on the first frame so the wave is computed from them,
+		// not compounded.
+		if (RuntimeServices.op_Equality(baseHeight, null))
+		{
+			baseHeight = mesh.vertices;
+		}
+		Vector3[] array = new Vector3[baseHeight.Length];
+		for (var i = 0; i < array.Length; i++)
+		{
+			Vector3 vector = baseHeight[i];
+			// The phase comes from the vertex's coordinate sum, giving a travelling wave whose
+			// height is plus or minus scale.
+			vector.y = vector.y + Mathf.Sin(Time.time * speed + baseHeight[i].x + baseHeight[i].y + baseHeight[i].z) * scale;
+			array[i] = vector;
+		}
+		mesh.vertices = array;
+	}
+}
