@@ -84,6 +84,42 @@ public class GameBuilder : MonoBehaviour
 		StartCoroutine(SpawnEnemy());
 	}
 	
+	public virtual void Update()
+	{
+		bool game = true;
+		// A tap on the start screen begins the game.
+		if (Begin == game)
+		{
+			if (Input.GetMouseButtonDown(0))
+			{
+				Begin = false;
+				Game = true;
+				StartScreen.SetActive(false);
+			}
+		}
+		if (Game == game)
+		{
+			if (MineActive == game)
+			{
+				MineSoundOn();
+			}
+			else
+			{
+				MineSoundOff();
+			}
+			// An enemy that reached the station ends the game.
+			if (Dead == game)
+			{
+				Game = false;
+				EndScreen.SetActive(true);
+			}
+		}
+		if (Dead == game)
+		{
+			BaseTrackOff();
+		}
+	}
+	
 	public virtual IEnumerator SpawnEnemy()
 	{
 		for (; ; )

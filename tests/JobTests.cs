@@ -136,6 +136,33 @@ public class JobTests
 	}
 	
 	[Fact]
+	public void GameBuilderBeginsOnATapAndEndsWhenAnEnemyReachesTheStation()
+	{
+		GameBuilder builder = Builder();
+		builder.MineSound.volume = 0.5f;
+		GameBuilder.MineActive = false;
+		Run(1);
+		Assert.False(GameBuilder.Game);
+		Assert.Equal(0.5f, builder.MineSound.volume);
+		Input.Press(0);
+		PlayerLoop.Step(1 / 60f);
+		Assert.False(GameBuilder.Begin);
+		Assert.True(GameBuilder.Game);
+		Assert.False(builder.StartScreen.activeSelf);
+		Run(3);
+		Assert.Equal(0, builder.MineSound.volume);
+		GameBuilder.MineActive = true;
+		Run(1);
+		Assert.InRange(builder.MineSound.volume, 0.1f, 0.9f);
+		Enemy(new Vector3(5, 0, 7));
+		Touching("SonarBody", new Vector3(5, 0, 7));
+		Run(0.1f);
+		Assert.False(GameBuilder.Game);
+		Assert.True(builder.EndScreen.activeSelf);
+		Assert.InRange(builder.BaseTrack[0].volume, 0.9f, 0.99f);
+	}
+	
+	[Fact]
 	public void GameBuilder1SetsTheScreenAndSpawnsFromFive()
 	{
 		var builder = Add<GameBuilder1>();
