@@ -351,8 +351,8 @@ namespace UnityEngine
 			Time.time += deltaTime;
 			Time.frameCount++;
 			Input.NextFrame();
-			Send(Live().OfType<MonoBehaviour>().ToArray(), "Update");
-			foreach (var behaviour in Live().OfType<MonoBehaviour>().ToArray())
+			Send(Behaviours(Live()), "Update");
+			foreach (var behaviour in Behaviours(Live()))
 			{
 				foreach (var routine in behaviour.routines.ToArray())
 				{
@@ -373,14 +373,14 @@ namespace UnityEngine
 						now.Add((colliders[i], colliders[k]));
 						if (!touching.Contains((colliders[i], colliders[k])))
 						{
-							Send(colliders[i].gameObject.components.OfType<MonoBehaviour>().ToArray(), "OnTriggerEnter", colliders[k]);
-							Send(colliders[k].gameObject.components.OfType<MonoBehaviour>().ToArray(), "OnTriggerEnter", colliders[i]);
+							Send(Behaviours(colliders[i].gameObject.components), "OnTriggerEnter", colliders[k]);
+							Send(Behaviours(colliders[k].gameObject.components), "OnTriggerEnter", colliders[i]);
 						}
 					}
 				}
 			}
 			touching = now;
-			Send(Live().OfType<MonoBehaviour>().ToArray(), "LateUpdate");
+			Send(Behaviours(Live()), "LateUpdate");
 			if (Application.next != null)
 			{
 				Action build = Application.next;
@@ -404,7 +404,9 @@ namespace UnityEngine
 			Input.NextFrame();
 		}
 		
-		private static IEnumerable<Component> Live() => GameObject.level.Where(o => o.live).SelectMany(o => o.components).ToArray();
+		private static Component[] Live() => GameObject.level.Where(o => o.live).SelectMany(o => o.components).ToArray();
+		
+		private static MonoBehaviour[] Behaviours(IEnumerable<Component> components) => components.OfType<MonoBehaviour>().ToArray();
 		
 		/// <summary>
 		/// Calls the message by name on each behaviour still live, after its Start; a Start that
