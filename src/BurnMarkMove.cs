@@ -24,9 +24,8 @@ public class BurnMarkMove : MonoBehaviour
 		rndS = UnityEngine.Random.Range(1f, 2f);
 		transform.localScale = new Vector3(rndS, rndS, rndS);
 		Quaternion rotation = transform.localRotation;
-		// Only the quaternion's raw y component is overwritten, not an Euler angle, so the result
-		// is not a 0 to 360 degree turn.
-		rotation.y = UnityEngine.Random.Range(0f, 360f);
+		// A random turn of 0 to 360 degrees about the vertical axis.
+		rotation = rotation * Quaternion.Euler(0, UnityEngine.Random.Range(0f, 360f), 0);
 		transform.localRotation = rotation;
 		// The integer overload of Random.Range excludes its upper bound, so num is 0, 1 or 2 and
 		// exactly one sprite is picked.

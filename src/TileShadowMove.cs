@@ -6,10 +6,9 @@ public class TileShadowMove : MonoBehaviour
 {
 	public float fireRate = 0.5f;
 	/// <summary>
-	/// Static, so all shadows share one timer and only the first to run in a frame steps each
-	/// fireRate.
+	/// Each shadow's own timer, so every shadow steps each fireRate.
 	/// </summary>
-	public static float nextFire;
+	public float nextFire;
 	
 	public virtual void LateUpdate()
 	{

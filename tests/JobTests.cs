@@ -309,18 +309,18 @@ public class JobTests
 	}
 	
 	[Fact]
-	public void TileShadowsShareOneTimerAndLoopBack()
+	public void TileShadowsStepEachOnItsOwnTimerAndLoopBack()
 	{
-		TileShadowMove.nextFire = 0;
 		var first = Add<TileShadowMove>();
 		var looping = Add<TileShadowMove>();
 		looping.transform.position = new Vector3(0, 0, -30);
 		PlayerLoop.Step(1 / 60f);
 		Assert.Equal(-0.01f, first.transform.position.z);
-		Assert.Equal(-30, looping.transform.position.z);
-		first.gameObject.SetActive(false);
-		Run(0.5f);
 		Assert.Equal(5, looping.transform.position.z);
+		Run(0.4f);
+		Assert.Equal(-0.01f, first.transform.position.z);
+		Run(0.2f);
+		Assert.Equal(-0.02f, first.transform.position.z, 4);
 	}
 	
 	[Fact]
