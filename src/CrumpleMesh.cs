@@ -1,5 +1,3 @@
-using Boo.Lang;
-using Boo.Lang.Runtime;
 using UnityEngine;
 using System;
 
@@ -20,10 +18,10 @@ public class CrumpleMesh : MonoBehaviour
 	
 	public virtual void Update()
 	{
-		Mesh mesh = ((MeshFilter)this.GetComponent(typeof(MeshFilter))).mesh;
+		Mesh mesh = GetComponent<MeshFilter>().mesh;
 		// The undeformed vertices are captured once, so noise is always applied to the original
 		// shape and never accumulates.
-		if (RuntimeServices.op_Equality(baseVertices, null))
+		if (baseVertices == null)
 		{
 			baseVertices = mesh.vertices;
 		}

@@ -1,5 +1,3 @@
-using Boo.Lang;
-using Boo.Lang.Runtime;
 using UnityEngine;
 using System;
 
@@ -12,10 +10,10 @@ public class SinusCurveModifier : MonoBehaviour
 	
 	public virtual void Update()
 	{
-		Mesh mesh = ((MeshFilter)this.GetComponent(typeof(MeshFilter))).mesh;
+		Mesh mesh = GetComponent<MeshFilter>().mesh;
 		// The original vertices are cached on the first frame so the wave is computed from them,
 		// not compounded.
-		if (RuntimeServices.op_Equality(baseHeight, null))
+		if (baseHeight == null)
 		{
 			baseHeight = mesh.vertices;
 		}

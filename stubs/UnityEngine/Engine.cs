@@ -51,8 +51,6 @@ namespace UnityEngine
 		}
 		
 		public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
-		
-		public Component GetComponent(Type type) => components.FirstOrDefault(type.IsInstanceOfType);
 	}
 	
 	public class Component
@@ -62,8 +60,6 @@ namespace UnityEngine
 		public Transform transform => gameObject.transform;
 		
 		public T GetComponent<T>() => gameObject.GetComponent<T>();
-		
-		public Component GetComponent(Type type) => gameObject.GetComponent(type);
 	}
 	
 	public class Transform : Component
