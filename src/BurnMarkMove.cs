@@ -61,7 +61,7 @@ public class BurnMarkMove : MonoBehaviour
 					Color color = this.gameObject.transform.GetChild(0).GetComponent<Renderer>().material.color;
 					// Each step moves alpha a deltaTime fraction toward zero, e.g. alpha 1 with
 					// deltaTime 0.016 becomes about 0.984.
-					color.a = Mathf.Lerp(color.a, 0, Time.deltaTime * 1);
+					color.a = Mathf.Lerp(color.a, 0, Time.deltaTime);
 					this.gameObject.transform.GetChild(0).GetComponent<Renderer>().material.color = color;
 					transform.position = new Vector3(transform.position.x, transform.position.y, transform.position.z - random);
 				}

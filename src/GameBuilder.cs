@@ -126,11 +126,9 @@ public class GameBuilder : MonoBehaviour
 			// The float overload gives a wait between 0 and 0.2 seconds; yielding null first
 			// guarantees at least one frame between spawns.
 			yield return new WaitForSeconds(UnityEngine.Random.Range(0, 0.2f));
-			{
-				// The values 0 to 3 pick the bottom, left, top or right edge of the grid.
-				randomEnemy = UnityEngine.Random.Range(0, 4);
-				ActivateEnemy();
-			}
+			// The values 0 to 3 pick the bottom, left, top or right edge of the grid.
+			randomEnemy = UnityEngine.Random.Range(0, 4);
+			ActivateEnemy();
 		}
 	}
 	

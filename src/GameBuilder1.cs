@@ -38,10 +38,8 @@ public class GameBuilder1 : MonoBehaviour
 			// The integer overload gives a wait of 0, 1 or 2 seconds, so spawns can fall on
 			// consecutive frames.
 			yield return new WaitForSeconds(UnityEngine.Random.Range(0, 3));
-			{
-				randomEnemy = UnityEngine.Random.Range(0, 4);
-				ActivateEnemy();
-			}
+			randomEnemy = UnityEngine.Random.Range(0, 4);
+			ActivateEnemy();
 		}
 	}
 	

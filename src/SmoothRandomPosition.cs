@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using Object = System.Object;
 
 [Serializable]
 public class SmoothRandomPosition : MonoBehaviour

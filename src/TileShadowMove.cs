@@ -18,8 +18,7 @@ public class TileShadowMove : MonoBehaviour
 			// At or below z -30 the shadow jumps back to z 5 and loops.
 			if (!(transform.position.z > - 30))
 			{
-				var z = 5;
-				transform.position = new Vector3(transform.position.x, transform.position.y, z);
+				transform.position = new Vector3(transform.position.x, transform.position.y, 5);
 			}
 			else
 			{

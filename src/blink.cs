@@ -15,16 +15,14 @@ public bool choose;
   }
    public void  Update (){
   if ( !choose) {
-  	int a = 1;
   	// material returns a per-renderer instance, so changing alpha affects only this object.
   	Color RendColor = GetComponent<Renderer>().material.color;
-  	RendColor.a = a;
+  	RendColor.a = 1;
   	GetComponent<Renderer>().material.color = RendColor;
   	}
   	if ( choose == true) {
-  	int b = 0;
   	Color RendColor2 = GetComponent<Renderer>().material.color;
-  	RendColor2.a = b;
+  	RendColor2.a = 0;
   	GetComponent<Renderer>().material.color = RendColor2;
   	
   }
