@@ -27,18 +27,18 @@ public class BurnMarkMove : MonoBehaviour
 		// A random turn of 0 to 360 degrees about the vertical axis.
 		rotation = rotation * Quaternion.Euler(0, UnityEngine.Random.Range(0f, 360f), 0);
 		transform.localRotation = rotation;
-		// The integer overload of Random.Range excludes its upper bound, so num is 0, 1 or 2 and
-		// exactly one sprite is picked.
-		int num = UnityEngine.Random.Range(0, 3);
-		if (num == 0)
+		// The integer overload of Random.Range excludes its upper bound, so choice is 0, 1 or 2
+		// and exactly one sprite is picked.
+		int choice = UnityEngine.Random.Range(0, 3);
+		if (choice == 0)
 		{
 			Tile.sprite = Burn01;
 		}
-		if (num == 1)
+		if (choice == 1)
 		{
 			Tile.sprite = Burn02;
 		}
-		if (num == 2)
+		if (choice == 2)
 		{
 			Tile.sprite = Burn03;
 		}

@@ -10,8 +10,8 @@ public class CamShake : MonoBehaviour
 	{
 		// Horizontal jitter is half the depth jitter; an amount of zero keeps the camera still.
 		float x = UnityEngine.Random.Range(amount, - amount) / 2;
-		float num = UnityEngine.Random.Range(amount, - amount);
-		transform.position = new Vector3(transform.position.x, transform.position.y, transform.position.z + num);
+		float z = UnityEngine.Random.Range(amount, - amount);
+		transform.position = new Vector3(transform.position.x, transform.position.y, transform.position.z + z);
 		transform.position = new Vector3(transform.position.x + x, transform.position.y, transform.position.z);
 	}
 }

@@ -8,7 +8,7 @@ public class ColorChanger : MonoBehaviour
 	public Color[] BGcolors;
 	public int currentIndex = 0;
 	private int nextIndex = 0;
-	private int nextIndex2 = 0;
+	private int nextBGIndex = 0;
 	public float changeColourTime = 2f;
 	private float timer = 0;
 	
@@ -23,7 +23,7 @@ public class ColorChanger : MonoBehaviour
 	{
 		// Both colour arrays must be non-empty, or the modulo divides by zero.
 		nextIndex = (currentIndex + 1) % colors.Length;
-		nextIndex2 = (currentIndex + 1) % BGcolors.Length;
+		nextBGIndex = (currentIndex + 1) % BGcolors.Length;
 	}
 	
 	public virtual void Update()
@@ -35,7 +35,7 @@ public class ColorChanger : MonoBehaviour
 			// colors.
 			currentIndex = (currentIndex + 1) % colors.Length;
 			nextIndex = (currentIndex + 1) % colors.Length;
-			nextIndex2 = (currentIndex + 1) % BGcolors.Length;
+			nextBGIndex = (currentIndex + 1) % BGcolors.Length;
 			timer = 0;
 		}
 		// timer / changeColourTime runs from 0 to 1, so each colour blends fully into the next
@@ -44,7 +44,7 @@ public class ColorChanger : MonoBehaviour
 		Sonar02.GetComponent<Renderer>().material.color = Color.Lerp(colors[currentIndex], colors[nextIndex], timer / changeColourTime);
 		Sonar03.GetComponent<Renderer>().material.color = Color.Lerp(colors[currentIndex], colors[nextIndex], timer / changeColourTime);
 		Sonar04.GetComponent<Renderer>().material.color = Color.Lerp(colors[currentIndex], colors[nextIndex], timer / changeColourTime);
-		BG01.GetComponent<Renderer>().material.color = Color.Lerp(BGcolors[currentIndex], BGcolors[nextIndex2], timer / changeColourTime);
-		BG02.GetComponent<Renderer>().material.color = Color.Lerp(BGcolors[currentIndex], BGcolors[nextIndex2], timer / changeColourTime);
+		BG01.GetComponent<Renderer>().material.color = Color.Lerp(BGcolors[currentIndex], BGcolors[nextBGIndex], timer / changeColourTime);
+		BG02.GetComponent<Renderer>().material.color = Color.Lerp(BGcolors[currentIndex], BGcolors[nextBGIndex], timer / changeColourTime);
 	}
 }

@@ -25,20 +25,20 @@ public class CrumpleMesh : MonoBehaviour
 		{
 			baseVertices = mesh.vertices;
 		}
-		Vector3[] array = new Vector3[baseVertices.Length];
+		Vector3[] vertices = new Vector3[baseVertices.Length];
 		// Each axis gets a different time offset, so the three noise samples differ.
-		var t = Time.time * speed + 0.1365143f;
-		var t2 = Time.time * speed + 1.21688f;
-		var t3 = 2.5564f + Time.time * speed;
-		for (var i = 0; i < array.Length; i++)
+		var timeX = Time.time * speed + 0.1365143f;
+		var timeY = Time.time * speed + 1.21688f;
+		var timeZ = 2.5564f + Time.time * speed;
+		for (var i = 0; i < vertices.Length; i++)
 		{
-			Vector3 vector = baseVertices[i];
-			vector.x = vector.x + noise.Noise(t + vector.x, t + vector.y, t + vector.z) * scale;
-			vector.y = vector.y + noise.Noise(t2 + vector.x, t2 + vector.y, t2 + vector.z) * scale;
-			vector.z = vector.z + noise.Noise(t3 + vector.x, t3 + vector.y, t3 + vector.z) * scale;
-			array[i] = vector;
+			Vector3 vertex = baseVertices[i];
+			vertex.x = vertex.x + noise.Noise(timeX + vertex.x, timeX + vertex.y, timeX + vertex.z) * scale;
+			vertex.y = vertex.y + noise.Noise(timeY + vertex.x, timeY + vertex.y, timeY + vertex.z) * scale;
+			vertex.z = vertex.z + noise.Noise(timeZ + vertex.x, timeZ + vertex.y, timeZ + vertex.z) * scale;
+			vertices[i] = vertex;
 		}
-		mesh.vertices = array;
+		mesh.vertices = vertices;
 		if (recalculateNormals)
 		{
 			mesh.RecalculateNormals();

@@ -10,7 +10,7 @@ public class EnemyAI : MonoBehaviour
 	public int random;
 	public GameObject Sprite;
 	public GameObject MineBlow;
-	private float once;
+	private float shownTime;
 	
 	
 	public virtual void Start()
@@ -49,9 +49,9 @@ public class EnemyAI : MonoBehaviour
 		}
 		if (!(Sprite.GetComponent<Renderer>().material.color.a <= 0))
 		{
-			once += Time.deltaTime;
+			shownTime += Time.deltaTime;
 			// A sonar hit keeps the sprite fully visible for 0.3 seconds before it starts fading.
-			if (!(once <= 0.3f))
+			if (!(shownTime <= 0.3f))
 			{
 				Color color = Sprite.GetComponent<Renderer>().material.color;
 				color.a = Mathf.Lerp(color.a, 0, Time.deltaTime * 10);
@@ -69,7 +69,7 @@ public class EnemyAI : MonoBehaviour
 			Color color = Sprite.GetComponent<Renderer>().material.color;
 			color.a = 1;
 			Sprite.GetComponent<Renderer>().material.color = color;
-			once = 0;
+			shownTime = 0;
 		}
 		else
 		{

@@ -17,15 +17,15 @@ public class SinusCurveModifier : MonoBehaviour
 		{
 			baseHeight = mesh.vertices;
 		}
-		Vector3[] array = new Vector3[baseHeight.Length];
-		for (var i = 0; i < array.Length; i++)
+		Vector3[] vertices = new Vector3[baseHeight.Length];
+		for (var i = 0; i < vertices.Length; i++)
 		{
-			Vector3 vector = baseHeight[i];
+			Vector3 vertex = baseHeight[i];
 			// The phase comes from the vertex's coordinate sum, giving a travelling wave whose
 			// height is plus or minus scale.
-			vector.y = vector.y + Mathf.Sin(Time.time * speed + baseHeight[i].x + baseHeight[i].y + baseHeight[i].z) * scale;
-			array[i] = vector;
+			vertex.y = vertex.y + Mathf.Sin(Time.time * speed + baseHeight[i].x + baseHeight[i].y + baseHeight[i].z) * scale;
+			vertices[i] = vertex;
 		}
-		mesh.vertices = array;
+		mesh.vertices = vertices;
 	}
 }
